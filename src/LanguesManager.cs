@@ -32,6 +32,7 @@ public class LanguesManager : MonoBehaviour
         {
             IndexLangue = 0;
         }
+        IndexLangue = PlayerPrefs.GetInt("IndexLangue", IndexLangue);
 
     }
 

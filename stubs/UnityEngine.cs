@@ -198,7 +198,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, int> values;
-        private static string File { get { return System.Environment.GetEnvironmentVariable("PLAYERPREFS"); } }
+        private static string FileName { get { return System.Environment.GetEnvironmentVariable("PLAYERPREFS"); } }
 
         private static Dictionary<string, int> Values
         {
@@ -207,8 +207,8 @@ namespace UnityEngine
                 if (values == null)
                 {
                     values = new Dictionary<string, int>();
-                    if (!string.IsNullOrEmpty(File) && System.IO.File.Exists(File))
-                        foreach (string line in System.IO.File.ReadAllLines(File))
+                    if (!string.IsNullOrEmpty(FileName) && File.Exists(FileName))
+                        foreach (string line in File.ReadAllLines(FileName))
                             values[line.Split('=')[0]] = int.Parse(line.Split('=')[1]);
                 }
                 return values;
@@ -217,7 +217,7 @@ namespace UnityEngine
 
         private static void Save()
         {
-            if (!string.IsNullOrEmpty(File)) System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "=" + p.Value));
+            if (!string.IsNullOrEmpty(FileName)) File.WriteAllLines(FileName, Values.Select(p => p.Key + "=" + p.Value));
         }
 
         public static void SetInt(string key, int value) { Values[key] = value; Save(); }

@@ -107,16 +107,15 @@ namespace UnityEngine
         internal bool started;
 
         // Calls a method of this script by name, private ones too, with the value when it takes one.
-        internal void Call(string methodName, object value = null)
+        internal object Call(string methodName, object value = null)
         {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null) m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            return m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
         }
 
         public Coroutine StartCoroutine(string methodName)
         {
-            IEnumerator Routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
-            Coroutine c = new Coroutine { routine = Routine };
+            Coroutine c = new Coroutine { routine = (IEnumerator)Call(methodName) };
             Player.Step(c);
             return c;
         }

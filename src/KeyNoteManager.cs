@@ -47,14 +47,17 @@ public class KeyNoteManager : MonoBehaviour
         if (indexEmptyCases < EmptyCases.Length - 1)
         {
             EmptyCases[indexEmptyCases].GetComponent<Image>().color = AlphaColor;
+            int Current = indexEmptyCases;
             indexEmptyCases++;
 
-            // Slots whose Button is disabled are skipped. If no enabled slot follows, the index
-            // runs past the array end and throws.
-            while (!EmptyCases[indexEmptyCases].GetComponent<Button>().enabled)
+            // Slots whose Button is disabled are skipped. If no enabled slot follows, the focus
+            // stays on the slot just written.
+            while (indexEmptyCases < EmptyCases.Length && !EmptyCases[indexEmptyCases].GetComponent<Button>().enabled)
             {
                 indexEmptyCases++;
             }
+            if (indexEmptyCases == EmptyCases.Length)
+            {indexEmptyCases = Current;}
 
             EmptyCases[indexEmptyCases].GetComponent<Image>().color = Color.gray;
         }
@@ -107,14 +110,17 @@ public class KeyNoteManager : MonoBehaviour
         {
             // on change la texture de la case courante
             EmptyCases[indexEmptyCases].GetComponent<Image>().color = AlphaColor;
+            int Current = indexEmptyCases;
             indexEmptyCases--;
 
-            // Walks back over disabled slots. This assumes slot 0 or an earlier slot is enabled,
-            // or the index goes negative.
-            while (!EmptyCases[indexEmptyCases].GetComponent<Button>().enabled)
+            // Walks back over disabled slots. If no enabled slot comes before, the focus stays on
+            // the slot just cleared.
+            while (indexEmptyCases >= 0 && !EmptyCases[indexEmptyCases].GetComponent<Button>().enabled)
             {
                 indexEmptyCases--;
             }
+            if (indexEmptyCases < 0)
+            {indexEmptyCases = Current;}
             // on change la texture de la nouvelle case courante
             EmptyCases[indexEmptyCases].GetComponent<Image>().color = Color.gray;
         }

@@ -125,7 +125,8 @@ public class NewAnimationManager : MonoBehaviour
         GamePanel.transform.position = MenuPanel.transform.position;
         MyGeneralManager.PrefabMonumentInGame.transform.position = TargetMonumentIcon.position;
         MyGeneralManager.PrefabMonumentInGame.transform.rotation = TargetMonumentIcon.rotation;
-        // Busy is cleared as soon as the flip starts, not when it ends.
+        // Busy is cleared once the 2 s flip has ended.
+        yield return new WaitForSeconds(2f);
         Busy = false;
     }
 
